@@ -36,5 +36,10 @@ while ((line = Console.ReadLine()) != null)
     {
         Console.WriteLine("(no button " + words[0] + " shows)");
     }
+    if (Handheld.vibrations > 0)
+    {
+        Console.WriteLine("(the phone vibrated)");
+        Handheld.vibrations = 0;
+    }
     Console.Write(scene.Render());
 }

@@ -191,6 +191,7 @@ public class UIControl : MonoBehaviour
             if (hitCell != null)
             {
                 hitCell.TouchCellEvent();
+                VibratePhoneEvent();
                 Debug.Log("hitCell 1 ");
             }
             else
@@ -717,5 +718,6 @@ public class UIControl : MonoBehaviour
         {
             return;
         }
+        Handheld.Vibrate();
     }
 }

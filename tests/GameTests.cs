@@ -218,6 +218,23 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void ATapOnACellVibratesOnlyWhileVibrationIsOn()
+    {
+        var scene = Play("1");
+        Handheld.vibrations = 0;
+        Tap(scene.Grid("left")[0, 0], scene);
+        Assert.Equal(1, Handheld.vibrations);
+
+        scene.Press("back");
+        scene.Press("back");
+        scene.Press("vibrate");
+        scene.Press("begin");
+        scene.PressLevel("1");
+        Tap(scene.Grid("left")[0, 0], scene);
+        Assert.Equal(1, Handheld.vibrations);
+    }
+
+    [Fact]
     public void GridCellsKeepsOneFloorReplacesTheCubesAndClampsToTheEdge()
     {
         var scene = Play("1");

@@ -198,6 +198,19 @@ namespace UnityEngine
         public static int touchCount { get { return touches.Length; } }
     }
 
+    /// <summary>
+    /// The phone's motor: it counts the vibrations, so that the host can show them.
+    /// </summary>
+    public static class Handheld
+    {
+        public static int vibrations;
+
+        public static void Vibrate()
+        {
+            vibrations += 1;
+        }
+    }
+
     public class Material
     {
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();

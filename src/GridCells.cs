@@ -38,6 +38,8 @@ public class GridCells : MonoBehaviour
             // the dying cube from staying under this transform in the meantime, among the new
             // stage's cubes.
             cell.transform.SetParent(null);
+            // The cube's own material instance is not freed with its object, so it goes with it.
+            Object.Destroy(cell.GetComponent<Renderer>().material);
             Object.Destroy(cell.gameObject);
         }
         // The list is emptied only after every cube has been passed to Destroy, so no reference is
@@ -793,7 +795,6 @@ public class GridCells : MonoBehaviour
                 PushDataXYZ(1, 3, 0, 5, 3, 3);
                 break;
             case 72:
-                PushDataXYZ(0, 5, 0, 0, 0, 5);
                 PushDataXYZ(0, 5, 0, 0, 0, 5);
                 PushDataXYZ(0, 0, 0, 2, 0, 5);
                 PushDataXYZ(2, 2, 0, 4, 0, 5);

@@ -37,12 +37,12 @@ public class MyMath
 
 	float fRand()                                       
 	{
-		return Rand() / (float)0x7fffffff;
+		return Rand() / (float)0x7fff;
 	}
 	 
 	float fRand(float lower, float upper)                              
 	{
-		return lower + (fRand() % (upper - lower));
+		return lower + (fRand() * (upper - lower));
 	}
 	 
 	float fRand(float fMax)                              

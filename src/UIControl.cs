@@ -181,7 +181,7 @@ public class UIControl : MonoBehaviour
     void TouchCellCallBack(TouchCell hitCell)
     {
         // A touch over a UI element does not toggle any cell.
-        if (EventSystemManager.current.IsPointerOverGameObject())
+        if (EventSystemManager.current.IsPointerOverGameObject(Input.touches[0].fingerId))
         {
             Debug.Log("hitCell 0 ");
 

@@ -249,5 +249,11 @@ public class GameTests : IDisposable
         MapCellInfo added = scene.uiControl.gridCells.mapCellInfoList[1];
         Assert.Equal((5, 5, 0), (added.X, added.Y, added.Z));
         Assert.Equal(new Vector3(5, 5, 0), scene.Cubes()[1]);
+
+        // Level 73 lays its floor layer once, then two walls on it and one cube more.
+        PlayerPrefs.SetInt("CompletePoints", 71);
+        scene.Press("back");
+        scene.PressLevel("73");
+        Assert.Equal(36 + 18 + 30 + 1, scene.Cubes().Count);
     }
 }

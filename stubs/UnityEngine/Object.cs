@@ -44,12 +44,19 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The object is destroyed at the end of the current frame, as in the engine. Only whole
-        /// game objects are destroyed here.
+        /// A game object is destroyed at the end of the current frame, as in the engine; any other
+        /// object, such as a material, at once.
         /// </summary>
         public static void Destroy(Object obj)
         {
-            Engine.destroyQueue.Add((GameObject)obj);
+            if (obj is GameObject gameObject)
+            {
+                Engine.destroyQueue.Add(gameObject);
+            }
+            else
+            {
+                obj.destroyed = true;
+            }
         }
 
         static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)

@@ -185,6 +185,7 @@ namespace UnityEngine
 
     public struct Touch
     {
+        public int fingerId;
         public Vector2 position;
         public TouchPhase phase;
     }
@@ -211,7 +212,7 @@ namespace UnityEngine
         }
     }
 
-    public class Material
+    public class Material : Object
     {
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 

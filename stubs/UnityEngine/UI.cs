@@ -72,16 +72,25 @@ namespace UnityEngine.EventSystems
         public static EventSystem current { get; } = new EventSystem();
 
         /// <summary>
-        /// True when the current touch lies inside the rect of a button that is active in the
-        /// hierarchy.
+        /// Without an id, asks for the mouse pointer (id -1), which this phone does not have.
         /// </summary>
         public bool IsPointerOverGameObject()
         {
-            if (Input.touchCount == 0)
+            return IsPointerOverGameObject(-1);
+        }
+
+        /// <summary>
+        /// True when the touch with this finger id lies inside the rect of a button that is active
+        /// in the hierarchy.
+        /// </summary>
+        public bool IsPointerOverGameObject(int pointerId)
+        {
+            Touch[] touches = System.Array.FindAll(Input.touches, touch => touch.fingerId == pointerId);
+            if (touches.Length == 0)
             {
                 return false;
             }
-            Vector2 point = Input.touches[0].position;
+            Vector2 point = touches[0].position;
             foreach (var gameObject in Engine.objects)
             {
                 if (gameObject.activeInHierarchy && gameObject.GetComponent<Button>() != null && gameObject.transform is RectTransform rectTransform)

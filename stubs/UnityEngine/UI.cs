@@ -72,14 +72,6 @@ namespace UnityEngine.EventSystems
         public static EventSystem current { get; } = new EventSystem();
 
         /// <summary>
-        /// Without an id, asks for the mouse pointer (id -1), which this phone does not have.
-        /// </summary>
-        public bool IsPointerOverGameObject()
-        {
-            return IsPointerOverGameObject(-1);
-        }
-
-        /// <summary>
         /// True when the touch with this finger id lies inside the rect of a button that is active
         /// in the hierarchy.
         /// </summary>

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-
-using EventSystemManager = UnityEngine.EventSystems.EventSystem;
+using UnityEngine.EventSystems;
 
 public class UIControl : MonoBehaviour
 {
@@ -181,7 +180,7 @@ public class UIControl : MonoBehaviour
     void TouchCellCallBack(TouchCell hitCell)
     {
         // A touch over a UI element does not toggle any cell.
-        if (EventSystemManager.current.IsPointerOverGameObject(Input.touches[0].fingerId))
+        if (EventSystem.current.IsPointerOverGameObject(Input.touches[0].fingerId))
         {
             Debug.Log("hitCell 0 ");
 

@@ -284,7 +284,7 @@ public class UIControl : MonoBehaviour
             case GameState.GameState_mainUI:
                 {
                     mainUI.SetActive(true);
-                    passUI.gameObject.SetActive(false);
+                    passUI.SetActive(false);
                     playUI.SetActive(false);
                     gameResultUI.SetActive(false);
                     gridCells.gameObject.SetActive(false);
@@ -293,7 +293,7 @@ public class UIControl : MonoBehaviour
             case GameState.GameState_scrollUI:
                 {
                     mainUI.SetActive(false);
-                    passUI.gameObject.SetActive(true);
+                    passUI.SetActive(true);
                     playUI.SetActive(false);
                     gameResultUI.SetActive(false);
                     gridCells.gameObject.SetActive(false);
@@ -304,7 +304,7 @@ public class UIControl : MonoBehaviour
                 {
                     Debug.Log("GameState.GameState_playUI: " + curPassId);
                     mainUI.SetActive(false);
-                    passUI.gameObject.SetActive(false);
+                    passUI.SetActive(false);
                     playUI.SetActive(true);
                     gameResultUI.SetActive(false);
                     // Marks are cleared before the new level data is created, so no state carries
@@ -317,7 +317,7 @@ public class UIControl : MonoBehaviour
             case GameState.GameState_resultUI:
                 {
                     mainUI.SetActive(false);
-                    passUI.gameObject.SetActive(false);
+                    passUI.SetActive(false);
                     // The play panel stays active under the result panel, so the solved grids
                     // remain visible.
                     playUI.SetActive(true);

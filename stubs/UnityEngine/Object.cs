@@ -138,7 +138,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; internal set; }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get; internal set; } = true;
 
         public bool activeInHierarchy

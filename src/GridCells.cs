@@ -69,11 +69,9 @@ public class GridCells : MonoBehaviour
         // Half a cell puts each tile's centre in the middle of its cell rather than on a grid
         // line. With a size of 1, the tile at x = 2 is centred at 2.5.
         float offset = size * 0.5f;
-        float val = size*1.0f;
         // Only X and Z are scaled to the cell size, so each tile covers one cell and keeps the
         // prefab's own thickness.
-        Vector3 scale = new Vector3(val, floorPerfab.transform.localScale.y, val);
-        float floorScaleY = scale.y;
+        Vector3 scale = new Vector3(size, floorPerfab.transform.localScale.y, size);
         // The bounds 0 to 5 inclusive give the 6×6 floor that matches the clamp range in
         // AddOneCell.
         for (int x = 0; x <= 5; x++)
@@ -87,7 +85,7 @@ public class GridCells : MonoBehaviour
                 pos.z = z * size + offset;
                 // Lowering a tile by half its thickness puts its top face at local y = 0, so cubes
                 // on layer 0 sit on the floor instead of sinking into it.
-                pos.y = -floorScaleY * 0.5f;
+                pos.y = -scale.y * 0.5f;
                 floor.transform.localScale = scale;
                 floor.transform.localPosition = pos;
             }
@@ -1036,7 +1034,7 @@ public class GridCells : MonoBehaviour
         }
 
         //シャッフルする
-        bool[] shaffleArray = ShuffleArray(numbers, passId);
+        ShuffleArray(numbers, passId);
         // The stage number selects the cube layout directly. The cubes placed here come only from
         // PushDataByMode.
         PushDataByMode(passId);

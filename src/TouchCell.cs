@@ -57,8 +57,7 @@ public class TouchCell : MonoBehaviour
     /// </summary>
     public void TouchCellEvent()
     {
-        bool isSelect = IsSelected;
-        IsSelected = !isSelect;
+        IsSelected = !IsSelected;
 
         uiControl.TouchCellTouchEvent();
     }

@@ -254,24 +254,20 @@ public class UIControl : MonoBehaviour
 
     void UpdateVibrateState()
     {
-        bool isV = IsVibrate();
-        notVibrateImg.gameObject.SetActive(!isV);
+        notVibrateImg.gameObject.SetActive(!IsVibrate());
     }
 
     public int GetCompletePoints()
     {
-        int point = 0;
         // -1 means no level has been completed yet, so only level 0 is unlocked.
-        point = PlayerPrefs.GetInt("CompletePoints", -1);
-        return point;
+        return PlayerPrefs.GetInt("CompletePoints", -1);
     }
 
     public void CompletePoints()
     {
-        int point = GetCompletePoints();
         // Only the highest completed level index is kept; replaying an earlier level never lowers
         // it.
-        if (point < curPassId)
+        if (GetCompletePoints() < curPassId)
         {
             PlayerPrefs.SetInt("CompletePoints", curPassId);
         }
@@ -478,8 +474,7 @@ public class UIControl : MonoBehaviour
     public void TouchCellTouchEvent()
     {
         // This runs after every toggle, so the level ends as soon as both grids match.
-        bool isWin = CheckIsWin();
-        if (isWin)
+        if (CheckIsWin())
         {
             CompletePoints();
             ShowGameResultUI();
@@ -706,14 +701,12 @@ public class UIControl : MonoBehaviour
 
     public void VibratePhoneClick(int type)
     {
-        bool vibrate = IsVibrate();
-        SetIsVibrate(!vibrate);
+        SetIsVibrate(!IsVibrate());
     }
 
     public void VibratePhoneEvent()
     {
-        bool isVibrate = IsVibrate();
-        if (!isVibrate)
+        if (!IsVibrate())
         {
             return;
         }

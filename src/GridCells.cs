@@ -96,7 +96,7 @@ public class GridCells : MonoBehaviour
     private void AddOneCell(int x, int z, int y)
     {
         //配置可能範囲にクランプする
-        int boardSize = 6;
+        int boardSize = ProjektMetrics.GridMaxX;
         // Coordinates are clamped into 0 to 5 instead of being rejected. A value outside the grid
         // lands on the nearest edge, so two different requests can end up on the same cell and
         // create two cubes there.
@@ -1006,7 +1006,7 @@ public class GridCells : MonoBehaviour
     private void MakeMapdata(int passId)
     {
         // The same 6 as the cube grid and floor, giving 6*6*6 = 216 candidate cells.
-        int boardMax = 6;
+        int boardMax = ProjektMetrics.GridMaxX;
 
         //パズルの配置候補
         int all = boardMax * boardMax * boardMax;

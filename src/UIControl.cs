@@ -131,11 +131,11 @@ public class UIControl : MonoBehaviour
             {
                 TouchCell cell = leftTouchCellArr[i, j];
 
-                PolygonCollider2D pl = cell.GetComponent<PolygonCollider2D>();
+                PolygonCollider2D cellCollider = cell.GetComponent<PolygonCollider2D>();
 
                 // The touch position is passed on unconverted, so it must already be in the
                 // colliders' coordinate space.
-                if (pl.OverlapPoint(touchPos))
+                if (cellCollider.OverlapPoint(touchPos))
                 {
                     return cell;
                 }
@@ -148,9 +148,9 @@ public class UIControl : MonoBehaviour
             {
                 TouchCell cell = rightTouchCellArr[i, j];
 
-                PolygonCollider2D pl = cell.GetComponent<PolygonCollider2D>();
+                PolygonCollider2D cellCollider = cell.GetComponent<PolygonCollider2D>();
 
-                if (pl.OverlapPoint(touchPos))
+                if (cellCollider.OverlapPoint(touchPos))
                 {
                     return cell;
                 }
@@ -605,11 +605,11 @@ public class UIControl : MonoBehaviour
         // The scene cell at left is reused as row 0, column 0, and every other cell is offset from
         // it by whole cell sizes. Rows go down along negative y.
         Vector3 leftPos = leftTouchCell.transform.localPosition;
-        Rect rr = leftTouchCell.GetComponent<RectTransform>().rect;
-        float width = rr.width;
-        float height = rr.height;
+        Rect cellRect = leftTouchCell.GetComponent<RectTransform>().rect;
+        float width = cellRect.width;
+        float height = cellRect.height;
 
-        TouchCell preFabCell = null;
+        TouchCell cell = null;
 
         //init Left
         for (int i = 0; i < ProjektMetrics.GridMaxY; i++)
@@ -620,7 +620,7 @@ public class UIControl : MonoBehaviour
                 {
                     leftTouchCell.SetPosInfo(i, j);
                     leftTouchCell.IsSelected = false;
-                    preFabCell = leftTouchCell;
+                    cell = leftTouchCell;
                 }
                 else
                 {
@@ -631,23 +631,23 @@ public class UIControl : MonoBehaviour
                     newPos.y += offY;
                     {
                         //通过预设对象创建
-                        TouchCell mmCell = GameObject.Instantiate(leftTouchCellPerfab);
+                        TouchCell newCell = GameObject.Instantiate(leftTouchCellPerfab);
                         //设置父对象
-                        mmCell.transform.SetParent(leftTouchCell.transform.parent, false);
-                        mmCell.transform.localPosition = newPos;
+                        newCell.transform.SetParent(leftTouchCell.transform.parent, false);
+                        newCell.transform.localPosition = newPos;
 
-                        mmCell.SetPosInfo(i, j);
-                        mmCell.IsSelected = false;
+                        newCell.SetPosInfo(i, j);
+                        newCell.IsSelected = false;
 
-                        preFabCell = mmCell;
+                        cell = newCell;
                     }
                 }
-                preFabCell.uiControl = this;
-                leftTouchCellArr[i, j] = preFabCell;
+                cell.uiControl = this;
+                leftTouchCellArr[i, j] = cell;
             }
         }
 
-        preFabCell = null;
+        cell = null;
 
         Vector3 rightPos = rightTouchCell.transform.localPosition;
         // The scene cell at right sits at column 5, the top-right corner, so the origin is moved 5
@@ -666,7 +666,7 @@ public class UIControl : MonoBehaviour
                 {
                     rightTouchCell.SetPosInfo(i, j);
                     rightTouchCell.IsSelected = false;
-                    preFabCell = rightTouchCell;
+                    cell = rightTouchCell;
                 }
                 else
                 {
@@ -677,19 +677,19 @@ public class UIControl : MonoBehaviour
                     newPos.y += offY;
                     {
                         //通过预设对象创建
-                        TouchCell mmCell = GameObject.Instantiate(rightTouchCellPerfab);
+                        TouchCell newCell = GameObject.Instantiate(rightTouchCellPerfab);
                         //设置父对象
-                        mmCell.transform.SetParent(rightTouchCell.transform.parent, false);
-                        mmCell.transform.localPosition = newPos;
+                        newCell.transform.SetParent(rightTouchCell.transform.parent, false);
+                        newCell.transform.localPosition = newPos;
 
-                        mmCell.SetPosInfo(i, j);
-                        mmCell.IsSelected = false;
+                        newCell.SetPosInfo(i, j);
+                        newCell.IsSelected = false;
 
-                        preFabCell = mmCell;
+                        cell = newCell;
                     }
                 }
-                preFabCell.uiControl = this;
-                rightTouchCellArr[i, j] = preFabCell;
+                cell.uiControl = this;
+                rightTouchCellArr[i, j] = cell;
             }
         }
     }
